@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CFX_AutoRotate : MonoBehaviour
+{
+	public Vector3 rotation;
+    public Space space=Space.Self;
+	
+	void Update ()
+	{
+		// Rotation is in degrees per second. Multiplying by deltaTime keeps it independent of
+		// frame rate.
+		transform.Rotate(rotation*Time.deltaTime, space);
+	}
+}

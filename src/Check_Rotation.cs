@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Check_Rotation : MonoBehaviour
+{
+    public Transform rotasi;
+
+    private void Update()
+    {
+            float gt = Mathf.Sign(gameObject.transform.localEulerAngles.z);
+
+            // Euler z is never negative, so Sign yields 1 and the world tilt becomes one degree.
+            gameObject.transform.eulerAngles = new Vector3(0, 0, gt);
+    }
+}
