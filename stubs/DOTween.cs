@@ -1,0 +1,5 @@
+// Stand-in for the DOTween tweening library (DG.Tweening): the scripts import it and call nothing in it.
+namespace DG.Tweening
+{
+    public static class DOTween { }
+}
