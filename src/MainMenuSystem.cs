@@ -30,6 +30,7 @@ public class MainMenuSystem : MonoBehaviour
         {
             
             PlayerPrefs.SetInt("GDPR", 1);
+            StartCoroutine(Show_UI_GDPR());
         }
 
         var f = PlayerPrefs.GetInt("score");

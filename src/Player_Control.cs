@@ -56,9 +56,7 @@ public class Player_Control : MonoBehaviour
 
     int RangeNum() {
 
-        // The int overload of Random.Range excludes its maximum, so with Length - 1 the last entry
-        // of Enemy_Spawn_List is never picked; a list of one entry always yields index 0.
-        int r = Random.Range(0, GameSystem.Instance.Enemy_Spawn_List.Length - 1);
+        int r = Random.Range(0, GameSystem.Instance.Enemy_Spawn_List.Length);
         if(r == 42) {
             return RangeNum();
         } 
