@@ -21,7 +21,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new();
         static List<Component> loading;
         static int frame;
-        public static float time => frame * Step;
+        internal static float time => frame * Step;
 
         internal class Routine { public MonoBehaviour owner; public IEnumerator it; public float at; }
 
