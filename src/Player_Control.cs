@@ -131,6 +131,7 @@ public class Player_Control : MonoBehaviour
                     
                     //disable char
                     GameSystem.Instance.GameActive = false;
+                    GameSystem.Instance.Char_Turbo = false;
                     GetComponent<Char_Select>().Player.enabled = false;
 
                     GameObject plyerdeath = Instantiate(GameSystem.Instance.Spawn_Player);
@@ -162,6 +163,11 @@ public class Player_Control : MonoBehaviour
                 // Game_Resume restores it.
                 GameSystem.Instance.GameActive = false; //bmp jg
                 GameSystem.Instance.Char_Turbo = true;
+
+                // A turbo still running is cut short: its sequence stops and its effects go.
+                StopAllCoroutines();
+                Destroy(Particle1);
+                Destroy(Particle2);
                 
                 GameObject partrbo = Instantiate(GameSystem.Instance.Spawn_Particle_Player[0]) as GameObject;
                 partrbo.transform.SetParent(gameObject.transform, false);
@@ -207,7 +213,11 @@ public class Player_Control : MonoBehaviour
                 Particle2.transform.localPosition = new Vector2(0,0f);
                 yield return new WaitForSeconds(1); // ini tungu turbo nyaa hbis 1 detik
 
-                GameSystem.Instance.GameActive = true; 
+                // A player who died or paused during the turbo stays stopped: only a turbo still on,
+                // and not paused, resumes play.
+                if(GameSystem.Instance.Char_Turbo && !GameSystem.Instance.GUI_Paused.active) {
+                    GameSystem.Instance.GameActive = true; 
+                }
                 GameSystem.Instance.Char_Turbo = false;
                 yield return new WaitForSeconds(0.5f); //ini namppilin efek p 1 sblm turbo g lg aktif
                 Destroy(Particle1);

@@ -86,6 +86,7 @@ namespace UnityEngine
     {
         public void StartCoroutine(System.Collections.IEnumerator routine) => Host.Start(this, routine);
         public void StartCoroutine(string methodName) => StartCoroutine((System.Collections.IEnumerator)Host.Call(this, methodName));
+        public void StopAllCoroutines() => Host.routines.RemoveAll(r => r.owner == this);
     }
 
     public class WaitForSeconds

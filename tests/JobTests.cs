@@ -293,6 +293,37 @@ public class JobTests
         Play();
         Touch("Turbo2");
         Assert.Equal(17.5f, Body.velocity.y);
+
+        // A second turbo before the first one's flames are gone replaces them. It is taken out of
+        // the first section, which goes as the player flies up.
+        Host.Clear();
+        Play();
+        GameObject.Find("Turbo2").transform.SetParent(null, true);
+        Touch("Turbo");
+        Host.Run(1);
+        Touch("Turbo2");
+        Host.Run(2.2f);
+        Assert.Null(GameObject.Find("Flame(Clone)") ?? GameObject.Find("Flame Glow(Clone)"));
+
+        // Pausing during the turbo keeps the game paused until Continue.
+        Host.Clear();
+        game = Play();
+        Touch("Turbo");
+        game.Btn_Paused();
+        Host.Run(1);
+        Assert.False(game.GameActive);
+        game.Btn_Continue();
+        Assert.True(game.GameActive);
+
+        // A bomb hit during the turbo ends the run for good.
+        Host.Clear();
+        game = Play();
+        Touch("Turbo");
+        Touch("Bomb");
+        Host.Run(1);
+        Assert.False(game.GameActive || game.Char_Turbo);
+        Host.Run(1.2f);
+        Assert.Null(GameObject.Find("Flame Glow(Clone)"));
     }
 
     [Fact]
