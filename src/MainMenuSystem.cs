@@ -24,7 +24,6 @@ public class MainMenuSystem : MonoBehaviour
         // A missing or zero key becomes 1, so the else branch runs only on first launch.
         if (PlayerPrefs.GetInt("GDPR") != 0)
         {
-            var ge = PlayerPrefs.GetInt("GDPR");
         }
         else if (PlayerPrefs.GetInt("GDPR") < 1)
         {
@@ -33,7 +32,6 @@ public class MainMenuSystem : MonoBehaviour
             StartCoroutine(Show_UI_GDPR());
         }
 
-        var f = PlayerPrefs.GetInt("score");
         teksscore.text = (PlayerPrefs.GetInt("score")).ToString();
     }
 

@@ -73,7 +73,7 @@ public class Player_Control : MonoBehaviour
 
                 // The spawner is destroyed first, but its transform is still read below; Destroy
                 // only takes effect at the end of the frame, so this stays valid.
-                GameObject LS = Instantiate(GameSystem.Instance.Enemy_Spawn_List[RangeNum()]) as GameObject;
+                GameObject LS = Instantiate(GameSystem.Instance.Enemy_Spawn_List[RangeNum()]);
                 Data.Data_Spawner = trig.gameObject.GetComponentInParent<Destroy_BG>().type;
                 //UNTUK JARAK ENEMY KE BG
                 if(Data.Data_Spawner == 0) {
@@ -98,7 +98,7 @@ public class Player_Control : MonoBehaviour
                     
                     // The fruit keeps its Rigidbody2D but loses its collider, so it falls away and
                     // flies off without triggering again.
-                    Rigidbody2D rbfruit = trig.gameObject.GetComponent<Rigidbody2D>() as Rigidbody2D;
+                    Rigidbody2D rbfruit = trig.gameObject.GetComponent<Rigidbody2D>();
                     rbfruit.gravityScale = 2;
 
                     // Picks a random angle between 45 and 135 degrees from the right axis, an
@@ -169,12 +169,12 @@ public class Player_Control : MonoBehaviour
                 Destroy(Particle1);
                 Destroy(Particle2);
                 
-                GameObject partrbo = Instantiate(GameSystem.Instance.Spawn_Particle_Player[0]) as GameObject;
+                GameObject partrbo = Instantiate(GameSystem.Instance.Spawn_Particle_Player[0]);
                 partrbo.transform.SetParent(gameObject.transform, false);
                 Particle1 = partrbo;
                 partrbo.transform.localPosition = new Vector2(0,0f);
 
-                GameObject partrbo2 = Instantiate(GameSystem.Instance.Spawn_Particle_Player[1]) as GameObject;
+                GameObject partrbo2 = Instantiate(GameSystem.Instance.Spawn_Particle_Player[1]);
                 partrbo2.transform.SetParent(gameObject.transform, false);
                 Particle2 = partrbo2;
                 partrbo.transform.localPosition = new Vector2(0,0f);
