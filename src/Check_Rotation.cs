@@ -6,9 +6,9 @@ public class Check_Rotation : MonoBehaviour
 
     private void Update()
     {
-            float gt = Mathf.Sign(gameObject.transform.localEulerAngles.z);
+            float sign = Mathf.Sign(gameObject.transform.localEulerAngles.z);
 
             // Euler z is never negative, so Sign yields 1 and the world tilt becomes one degree.
-            gameObject.transform.eulerAngles = new Vector3(0, 0, gt);
+            gameObject.transform.eulerAngles = new Vector3(0, 0, sign);
     }
 }

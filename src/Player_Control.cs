@@ -119,31 +119,31 @@ public class Player_Control : MonoBehaviour
                 Camera.main.GetComponent<Animation>().Play("CamShake");
                 Music_Singleton.Instance.s_play(1);
                 Destroy(trig.gameObject); //Ini Biar Bomb nya ilang
-                GameObject spwaenbod = Instantiate(GameSystem.Instance.Spawn_Bomb); //nmpilin bomb
-                spwaenbod.transform.position = trig.gameObject.transform.position; //posisi dia
+                GameObject spawnbomb = Instantiate(GameSystem.Instance.Spawn_Bomb); //nmpilin bomb
+                spawnbomb.transform.position = trig.gameObject.transform.position; //posisi dia
 
                  //physic
                     Destroy(GetComponent<CircleCollider2D>());
-                    Rigidbody2D rbfruit = spwaenbod.GetComponent<Rigidbody2D>();
-                    rbfruit.gravityScale = 2;
+                    Rigidbody2D rbbomb = spawnbomb.GetComponent<Rigidbody2D>();
+                    rbbomb.gravityScale = 2;
                     Vector3 dir = Quaternion.AngleAxis(Random.Range(45,135), Vector3.forward) * Vector3.right ; //menentukan arah
-                    rbfruit.AddForce(dir * 500); 
+                    rbbomb.AddForce(dir * 500); 
                     
                     //disable char
                     GameSystem.Instance.GameActive = false;
                     GameSystem.Instance.Char_Turbo = false;
                     GetComponent<Char_Select>().Player.enabled = false;
 
-                    GameObject plyerdeath = Instantiate(GameSystem.Instance.Spawn_Player);
-                    plyerdeath.transform.position =  transform.position;
+                    GameObject playerdeath = Instantiate(GameSystem.Instance.Spawn_Player);
+                    playerdeath.transform.position =  transform.position;
                     // The death copy shows the same sprite as the selected character, indexed by
                     // Data.Char_Id.
-                    plyerdeath.GetComponentInChildren<SpriteRenderer>().sprite = GetComponent<Char_Select>().List_Player[Data.Char_Id];
-                    Rigidbody2D playdeath = plyerdeath.GetComponent<Rigidbody2D>();
+                    playerdeath.GetComponentInChildren<SpriteRenderer>().sprite = GetComponent<Char_Select>().List_Player[Data.Char_Id];
+                    Rigidbody2D rbplayerdeath = playerdeath.GetComponent<Rigidbody2D>();
 
-                    playdeath.gravityScale = 2;
+                    rbplayerdeath.gravityScale = 2;
                     Vector3 dir2 = Quaternion.AngleAxis(Random.Range(45,135), Vector3.forward) * Vector3.right ; //menentukan arah
-                    playdeath.AddForce(dir2 * 500); 
+                    rbplayerdeath.AddForce(dir2 * 500); 
 
 
                 

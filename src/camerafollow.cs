@@ -5,13 +5,13 @@ public class camerafollow : MonoBehaviour
     public float SmoothSpeed = 0.125f;
     public Transform target;
     public Vector3 offset;
-    float xxxx;
+    float offsetX;
     [SerializeField] private Transform cha_1;
-    private Camera zz;
+    private Camera cam;
     void Start()
     {
-        xxxx = offset.x;
-        zz = GetComponent<Camera>();
+        offsetX = offset.x;
+        cam = GetComponent<Camera>();
     }
     // Update is called once per frame
     void Update()
