@@ -7,7 +7,7 @@ using Xunit;
 // The scripts share static state (the scene, PlayerPrefs, Data, Shop_System): one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job of shared/jobs.md, through the example's scenes, then the rules they rest on.</summary>
+/// <summary>One test for each job the scripts offer a player, through the example's scenes, then the rules they rest on.</summary>
 public class JobTests
 {
     public JobTests()
