@@ -9,7 +9,7 @@ public class Sprite_Randomizer : MonoBehaviour
 
     [Header("Rotation Randomizer")]
     public bool Angle_Right;
-    private float DataRandom;
+    private float SpinSpeed;
 
 
     void Start()
@@ -17,7 +17,7 @@ public class Sprite_Randomizer : MonoBehaviour
         GetComponent<SpriteRenderer>().sprite = SpriteList[Random.Range(0,SpriteList.Length)];
         GetComponent<SpriteRenderer>().sortingOrder = 2;
         //Random data
-        DataRandom = Random.Range(30,100); 
+        SpinSpeed = Random.Range(30,100); 
         if(Random.Range(0,2) == 0) {
             Angle_Right = true;
         }  else {
@@ -29,9 +29,9 @@ public class Sprite_Randomizer : MonoBehaviour
     {
         //Rotation spawner
         if(Angle_Right) {
-            transform.Rotate(0,0, DataRandom * Time.deltaTime);
+            transform.Rotate(0,0, SpinSpeed * Time.deltaTime);
         }  else {
-            transform.Rotate(0,0, -DataRandom * Time.deltaTime);
+            transform.Rotate(0,0, -SpinSpeed * Time.deltaTime);
         } 
     }
 }
